@@ -82,6 +82,16 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>The scene's root objects, in creation order.</summary>
+        public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
+
+        /// <summary>The app leaves (true) or comes back (false): OnApplicationPause to active scripts.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour mb && Runs(mb)) Send(mb, "OnApplicationPause", paused);
+        }
+
         /// <summary>Queues an action for the start of the next frame's late phase.</summary>
         public static void OnNextFrame(Action action) { nextFrame.Add(action); }
 

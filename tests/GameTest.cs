@@ -1,0 +1,92 @@
+/*
+ * What every test starts from: a fresh save folder, the game's static state as at launch, and
+ * the start (host/) driven as a player drives it: clicks, holding the screen, keys and frames.
+ */
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+    protected static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+    protected static string SaveFile { get { return Path.Combine(SaveFolder, "GameData.txt"); } }
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(SaveFolder);
+        File.Delete(SaveFile);
+        Application.persistentDataPath = SaveFolder;
+        var table = typeof(GameData).GetField("mapGameData", BindingFlags.Static | BindingFlags.NonPublic);
+        ((Hashtable)table.GetValue(null)).Clear();
+        typeof(GameData).GetField("isLoaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        typeof(GameData).GetField("hasChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        typeof(GlobalVariable).TypeInitializer.Invoke(null, null);
+        HeroController.isMove = false;
+        Time.timeScale = 1;
+        GameActivity.videoReady = true;
+        UnityEngine.Random.source = new System.Random(7);
+        Input.SetHeld(false);
+    }
+
+    /// <summary>From the loading screen through Start into the menu.</summary>
+    protected static void Launch(bool helpSeen = true)
+    {
+        Host.Start(SaveFolder);
+        Host.Wait(2.5f);
+        Click("Canvas/Logo/Start");
+        Host.Wait(0.2f);
+        if (helpSeen) GlobalVariable.howToPlayIndex = "012";
+    }
+
+    protected static void Click(string path)
+    {
+        Assert.Equal("", Host.Click(path));
+    }
+
+    protected static void Wait(float seconds) { Host.Wait(seconds); }
+
+    protected static string Text(string path)
+    {
+        var go = GameObject.Find(path);
+        Assert.True(go != null, path + " is not on screen");
+        return go.GetComponent<Text>().text;
+    }
+
+    protected static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+    protected static string Saved { get { return File.ReadAllText(SaveFile); } }
+
+    protected static Player SavedPlayer()
+    {
+        string line = Saved.Split("\n").First(l => l.StartsWith("Player _|_ PLAYER"));
+        return LitJson.JsonMapper.ToObject<Player>(line.Substring(line.LastIndexOf(" _|_ ") + 5));
+    }
+
+    /// <summary>Holds the screen while a monster or an item stands in the light, as a player would.</summary>
+    protected static void Play(float seconds, Func<bool> until = null)
+    {
+        for (float t = 0; t < seconds && (until == null || !until()); t += 0.05f)
+        {
+            Vector3 hero = GameManage.Instance.GetHeroPostion();
+            bool target = GameManage.Instance.enemyPool.Concat(GameManage.Instance.itemPool)
+                .Any(m => m.GetComponent<ItemController>()?.isMarker != true && m.position.z - hero.z <= 3f && m.position.z >= hero.z);
+            if (target != Input.GetMouseButton(0)) Host.Execute(target ? "press" : "release");
+            Wait(0.05f);
+        }
+        Host.Execute("release");
+    }
+
+    /// <summary>Play, then wait without holding until the run ends.</summary>
+    protected static void Die()
+    {
+        Host.Execute("release");
+        for (int i = 0; i < 600 && !GlobalVariable.isGameOver; i++) Wait(0.1f);
+    }
+}
