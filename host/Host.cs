@@ -42,6 +42,7 @@ public static class Host
     public static void Start(string saveFolder)
     {
         Directory.CreateDirectory(saveFolder);
+        Engine.QuitRequested = false;
         Application.persistentDataPath = saveFolder;
         Application.platform = RuntimePlatform.Android;
         Scenes.Register();

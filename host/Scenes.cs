@@ -198,7 +198,7 @@ public static class Scenes
 
     static GameObject Boss()
     {
-        var boss = Monster("Boss", 20, false);
+        var boss = Monster("Boss", 10, false);
         var controller = boss.AddComponent<BossController>();
         controller.main = Node("Main", boss.transform, true, false);
         controller.deadBody = Node("DeadBody", boss.transform, false, false);

@@ -213,7 +213,7 @@ public class GameManage : MonoBehaviour {
 			hero=((GameObject)Instantiate(heroObject[GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex])).GetComponent<HeroController>();
 			lastHero=GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex;
 		}else{
-			if(lastHero==GlobalVariable.player.playerHeroIndex){
+			if(lastHero==(GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex)){
 				hero.ReSet();
 			}else{
 				Destroy(hero.gameObject);

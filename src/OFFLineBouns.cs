@@ -28,7 +28,7 @@ public class OFFLineBouns : MonoBehaviour
     {
         getEffect.SetActive(false);
         adReward.GetComponent<Button>().interactable = true;
-        adReward.transform.Find("Black").gameObject.SetActive(false);
+        adReward.transform.Find("Block").gameObject.SetActive(false);
         panel.DOLocalMoveY(-70f, 0.2f).SetEase(Ease.InOutBounce);
         rewardCoins.text = MathTools.FormatNumber(rewardMoney);
         claimCoins.text = rewardCoins.text;

@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static bool loading;
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
 
         class Invocation { public MonoBehaviour target; public string method; public float left; public float repeat; }
         class Routine { public MonoBehaviour owner; public IEnumerator body; public float wait; }
@@ -221,6 +221,7 @@ namespace UnityEngine
             invokes.Clear();
             routines.Clear();
             destroyQueue.Clear();
+            nextFrame.Clear();
             DG.Tweening.DOTween.KillAll();
         }
 
@@ -232,6 +233,7 @@ namespace UnityEngine
             bool wasLoading = loading;
             loading = true;
             GameObject copy = CopyTree(source, map);
+            copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             copy.asset = false;

@@ -18,7 +18,15 @@ public abstract class GameTest
     protected static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
     protected static string SaveFile { get { return Path.Combine(SaveFolder, "GameData.txt"); } }
 
+    static readonly (FieldInfo Key, object Value)[] launchState = typeof(GlobalVariable)
+        .GetFields(BindingFlags.Static | BindingFlags.Public).Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToArray();
+
     protected GameTest()
+    {
+        ResetState();
+    }
+
+    static void ResetState()
     {
         Directory.CreateDirectory(SaveFolder);
         File.Delete(SaveFile);
@@ -27,7 +35,7 @@ public abstract class GameTest
         ((Hashtable)table.GetValue(null)).Clear();
         typeof(GameData).GetField("isLoaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         typeof(GameData).GetField("hasChanged", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-        typeof(GlobalVariable).TypeInitializer.Invoke(null, null);
+        foreach (var field in launchState) field.Key.SetValue(null, field.Value);
         HeroController.isMove = false;
         Time.timeScale = 1;
         GameActivity.videoReady = true;
@@ -43,6 +51,34 @@ public abstract class GameTest
         Click("Canvas/Logo/Start");
         Host.Wait(0.2f);
         if (helpSeen) GlobalVariable.howToPlayIndex = "012";
+    }
+
+    /// <summary>A new start of the program over the save file that the last one left.</summary>
+    protected static void Relaunch(bool helpSeen = true)
+    {
+        string file = Saved;
+        ResetState();
+        File.WriteAllText(SaveFile, file);
+        Launch(helpSeen);
+    }
+
+    /// <summary>Launch, change the saved player as earlier play would have, and start again.</summary>
+    protected static void LaunchWith(Action<Player> change)
+    {
+        Launch();
+        change(GlobalVariable.player);
+        GameDataManger.SetPlayerInfo();
+        Relaunch();
+    }
+
+    /// <summary>What the program prints (the activity stand-in's calls among it) while act runs.</summary>
+    protected static string Printed(Action act)
+    {
+        var old = Console.Out;
+        var writer = new StringWriter();
+        Console.SetOut(writer);
+        try { act(); } finally { Console.SetOut(old); }
+        return writer.ToString();
     }
 
     protected static void Click(string path)
