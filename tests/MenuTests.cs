@@ -85,12 +85,14 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void UnlockPopupUsesTheNewSkin()
+    public void DistanceUnlockShowsThePopupInTheMenuAndUseEquipsIt()
     {
         Launch();
-        GameManage.Instance.GetUnlockMessage().Add(new UnlockSkin(false, 1));
-        GameManage.Instance.GetUnlockMessage().Add(new UnlockSkin(true, 1));
-        GameManage.Instance.RefreshMenu();
+        Click("Canvas/MenuUI/Play");
+        Play(200, () => GlobalVariable.currentGameLevel == 2);
+        Click("Canvas/GameUI/Meter/PauseBtn");
+        Wait(0.3f);
+        Click("Canvas/GameUI/Pause/Panel/Menu");
         Wait(0.3f);
         var unlock = GameObject.Find("Canvas/MenuUI/Unlock").GetComponent<Unlock>();
         Assert.Equal("GemIcon1", unlock.icon.sprite.name);
