@@ -105,13 +105,13 @@ public abstract class GameTest
         return LitJson.JsonMapper.ToObject<Player>(line.Substring(line.LastIndexOf(" _|_ ") + 5));
     }
 
-    /// <summary>Holds the screen while a monster or an item stands in the light, as a player would.</summary>
-    protected static void Play(float seconds, Func<bool> until = null)
+    /// <summary>Holds the screen while a monster (or an item) stands in the light, as a player would.</summary>
+    protected static void Play(float seconds, Func<bool> until = null, bool items = true)
     {
         for (float t = 0; t < seconds && (until == null || !until()); t += 0.05f)
         {
             Vector3 hero = GameManage.Instance.GetHeroPostion();
-            bool target = GameManage.Instance.enemyPool.Concat(GameManage.Instance.itemPool)
+            bool target = GameManage.Instance.enemyPool.Concat(items ? GameManage.Instance.itemPool : Enumerable.Empty<Transform>())
                 .Any(m => m.GetComponent<ItemController>()?.isMarker != true && m.position.z - hero.z <= 3f && m.position.z >= hero.z);
             if (target != Input.GetMouseButton(0)) Host.Execute(target ? "press" : "release");
             Wait(0.05f);
