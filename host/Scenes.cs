@@ -471,8 +471,7 @@ public static class Scenes
         result.panel.localPosition = new Vector3(0, 900, 0);
         result.roundCoins = Label("RoundCoins", result.panel);
         result.getEffect = Node("GetEffect", result.panel, false);
-        result.getReward = Btn("Collect", result.panel, "").gameObject;
-        result.getReward.GetComponent<Button>().onClick.AddPersistent(result, "RewardMoney");
+        result.getReward = Btn("Collect", result.panel, "", Call(result, "RewardMoney")).gameObject;
         result.btnGetCoins = result.getReward.transform.Find("Text").GetComponent<Text>();
         result.adReward = Btn("Triple", result.panel, "", Call(result, "GetTripleReward")).gameObject;
         result.tripleCoins = result.adReward.transform.Find("Text").GetComponent<Text>();
