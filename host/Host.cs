@@ -57,11 +57,18 @@ public static class Host
         switch (parts[0])
         {
             case "": return "";
-            case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+            case "wait":
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "not a number of seconds: " + arg;
+                Wait(seconds);
+                return "";
             case "click": return Click(arg);
             case "press": Input.SetHeld(true); Wait(FrameTime); return "";
             case "release": Input.SetHeld(false); Wait(FrameTime); return "";
-            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Wait(FrameTime); return "";
+            case "key":
+                if (!Enum.TryParse(arg, out KeyCode key)) return "unknown key: " + arg;
+                Input.PressKey(key);
+                Wait(FrameTime);
+                return "";
             case "pause": Engine.ApplicationPause(true); return "";
             case "resume": Engine.ApplicationPause(false); return "";
             case "screen": return Screen();
