@@ -53,7 +53,6 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Material(string name) { this.name = name; }
         public void SetColor(string property, Color color) { colors[property] = color; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out var c) ? c : Color.white; }
     }
 
     public class ParticleSystem : Component
@@ -61,7 +60,6 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class CanvasGroup : Component { public float alpha = 1f; }
@@ -97,7 +95,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation = true;
     }
 }
@@ -110,12 +107,9 @@ namespace UnityEngine.SceneManagement
         public static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static readonly List<KeyValuePair<int, AsyncOperation>> pending = new List<KeyValuePair<int, AsyncOperation>>();
 
-        public static int activeScene { get; private set; } = -1;
-
         public static void LoadScene(int index)
         {
             Engine.ClearScene();
-            activeScene = index;
             Engine.loading = true;
             builders[index]();
             Engine.EndLoad();
@@ -139,7 +133,6 @@ namespace UnityEngine.SceneManagement
                 {
                     pending.Remove(p);
                     op.progress = 1f;
-                    op.isDone = true;
                     LoadScene(p.Key);
                 }
             }

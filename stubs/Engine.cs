@@ -32,8 +32,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
-            Time.frameCount++;
 
             var live = components.ToArray();
             foreach (var c in live)
@@ -155,11 +153,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { target = target, method = method, left = delay, repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour target)
-        {
-            invokes.RemoveAll(i => i.target == target);
-        }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
             var r = new Routine { owner = owner, body = body };
@@ -172,11 +165,6 @@ namespace UnityEngine
         {
             if (!r.body.MoveNext()) { routines.Remove(r); return; }
             r.wait = r.body.Current is WaitForSeconds w ? w.seconds : 0;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            routines.RemoveAll(r => r.owner == owner);
         }
 
         internal static void Destroy(Object obj, float delay)
@@ -230,8 +218,6 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            bool wasLoading = loading;
-            loading = true;
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToArray())
@@ -239,7 +225,6 @@ namespace UnityEngine
             copy.asset = false;
             roots.Add(copy);
             beforeWake?.Invoke(copy);
-            loading = wasLoading;
             if (copy.activeSelf && copy.InScene) Activation(copy, true);
             return original is GameObject ? copy : map[original];
         }

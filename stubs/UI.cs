@@ -14,7 +14,6 @@ namespace UnityEngine.Events
         class Call { public Object target; public string method; public object argument; }
 
         readonly List<Call> calls = new List<Call>();
-        readonly List<Action> listeners = new List<Action>();
 
         /// <summary>A call as the scene file holds it: target, method name and an optional
         /// string, int or bool argument.</summary>
@@ -22,8 +21,6 @@ namespace UnityEngine.Events
         {
             calls.Add(new Call { target = target, method = method, argument = argument });
         }
-
-        public void AddListener(Action call) { listeners.Add(call); }
 
         public void Invoke()
         {
@@ -35,7 +32,6 @@ namespace UnityEngine.Events
                 if (m == null) throw new MissingMethodException(c.target.GetType().Name, c.method);
                 m.Invoke(c.target, count == 0 ? new object[0] : new[] { c.argument });
             }
-            foreach (var l in listeners.ToArray()) l();
         }
 
         internal UnityEvent Copy(Dictionary<Object, Object> map)
@@ -43,7 +39,6 @@ namespace UnityEngine.Events
             var copy = (UnityEvent)Activator.CreateInstance(GetType());
             foreach (var c in calls)
                 copy.calls.Add(new Call { target = (Object)Engine.Remap(c.target, map), method = c.method, argument = c.argument });
-            copy.listeners.AddRange(listeners);
             return copy;
         }
     }
