@@ -47,6 +47,17 @@ static class SceneBuilder
         return button;
     }
 
+    /// <summary>The "Text" child that Btn gives a button.</summary>
+    public static Text Caption(Component button)
+    {
+        return button.transform.Find("Text").GetComponent<Text>();
+    }
+
+    public static Text Caption(GameObject button)
+    {
+        return Caption(button.transform);
+    }
+
     public static (Object, string, object) Call(Object target, string method, object arg = null)
     {
         return (target, method, arg);

@@ -235,7 +235,7 @@ public static class Scenes
             var step = Add<Step>("Step" + i, howToPlay.transform, false);
             Label("Text", step.transform, texts[i]);
             step.ok = Btn("OK", step.transform, "OK", Call(howToPlay, "Exit", i.ToString()));
-            step.okText = step.ok.transform.Find("Text").GetComponent<Text>();
+            step.okText = Caption(step.ok);
             return step.gameObject;
         });
         howToPlay.readyText = Label("ReadyText", howToPlay.transform, "", false);
@@ -332,9 +332,9 @@ public static class Scenes
         offLine.rewardCoins = Label("RewardCoins", offLine.panel);
         offLine.getEffect = Node("GetEffect", offLine.panel, false);
         offLine.getReward = Btn("Claim", offLine.panel, "", Call(offLine, "RewardMoney")).gameObject;
-        offLine.claimCoins = offLine.getReward.transform.Find("Text").GetComponent<Text>();
+        offLine.claimCoins = Caption(offLine.getReward);
         offLine.adReward = Btn("Triple", offLine.panel, "", Call(offLine, "GetTripleReward")).gameObject;
-        offLine.tripleCoins = offLine.adReward.transform.Find("Text").GetComponent<Text>();
+        offLine.tripleCoins = Caption(offLine.adReward);
         Node("Block", offLine.adReward.transform, false);
         menu.offLineBouns = offLine.gameObject;
         events.offLineBouns = offLine;
@@ -396,7 +396,7 @@ public static class Scenes
         shop.lockCondition = Node("Condition", shop.lockModule.transform);
         shop.unlockCondition = Label("Text", shop.lockCondition.transform);
         var buy = Btn("Buy", shop.lockModule.transform, "", Call(shop, "UnlockSkin"));
-        shop.unlockPrice = buy.transform.Find("Text").GetComponent<Text>();
+        shop.unlockPrice = Caption(buy);
         shop.trialBtn = Btn("Trial", shop.lockModule.transform, "Trial", Call(shop, "Trail"));
         shop.trialed = Node("Trialed", shop.lockModule.transform, false);
         Label("Text", shop.trialed.transform, "On trial for the next run");
@@ -472,9 +472,9 @@ public static class Scenes
         result.roundCoins = Label("RoundCoins", result.panel);
         result.getEffect = Node("GetEffect", result.panel, false);
         result.getReward = Btn("Collect", result.panel, "", Call(result, "RewardMoney")).gameObject;
-        result.btnGetCoins = result.getReward.transform.Find("Text").GetComponent<Text>();
+        result.btnGetCoins = Caption(result.getReward);
         result.adReward = Btn("Triple", result.panel, "", Call(result, "GetTripleReward")).gameObject;
-        result.tripleCoins = result.adReward.transform.Find("Text").GetComponent<Text>();
+        result.tripleCoins = Caption(result.adReward);
         Node("Block", result.adReward.transform, false);
         result.adReward.SetActive(false);
         Btn("Leaderboard", result.panel, "Leaderboard", Call(result, "ShowLeaderboard"));
