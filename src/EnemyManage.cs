@@ -102,7 +102,8 @@ public class EnemyManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Despawns the monsters, and the boss too when asked, and frees every monster tip.
+    /// Despawns the monsters, and the boss too when asked (else it goes back to where it was born),
+    /// and frees every monster tip.
     /// </summary>
     public void ClearAllMonster(bool isClearBoss)
     {
@@ -111,6 +112,10 @@ public class EnemyManage : MonoBehaviour
             if (isClearBoss || monster.GetComponent<BossController>() == null)
             {
                 GameManage.Instance.enemyPool.Despawn(monster);
+            }
+            else
+            {
+                monster.position = bossPostion;
             }
         }
         GameManage.Instance.UnBindAllMonsterTips();

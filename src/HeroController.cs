@@ -193,6 +193,7 @@ public class HeroController : MonoBehaviour
             GameManage.Instance.StopPower();
         }
         LightOff();
+        GameManage.Instance.SwitchPauseBtnStatus(false);
         isDead = true;
         isMove = false;
         deadBody.SetActive(true);

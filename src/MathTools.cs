@@ -1,6 +1,7 @@
 /*
  * Number formatting for coins and prices as the screens show them: the whole number under 1000,
- * then two decimals and a unit: K, M, B, T, then aa, ab, ... zz.
+ * then two decimals and a unit: K, M, B, T, then aa, ab, ... zz. Float factors leave a value just
+ * under a whole one (200 x 1.15f), so a ten-thousandth of the shown unit is added before flooring.
  */
 using System;
 using System.Globalization;
@@ -13,7 +14,7 @@ public static class MathTools
     {
         if (number < 1000)
         {
-            return Math.Floor(number).ToString("0", CultureInfo.InvariantCulture);
+            return Math.Floor(number + 1e-4).ToString("0", CultureInfo.InvariantCulture);
         }
         int unitIndex = 0;
         while (number >= 1000)
@@ -31,6 +32,6 @@ public static class MathTools
             int letters = unitIndex - units.Length;
             unit = ((char)('a' + letters / 26)).ToString() + (char)('a' + letters % 26);
         }
-        return (Math.Floor(number * 100 + 1e-9) / 100).ToString("0.00", CultureInfo.InvariantCulture) + unit;
+        return (Math.Floor(number * 100 + 1e-4) / 100).ToString("0.00", CultureInfo.InvariantCulture) + unit;
     }
 }

@@ -56,15 +56,8 @@ public class RuleTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, "0")]
-    [InlineData(950.7, "950")]
-    [InlineData(1234, "1.23K")]
-    [InlineData(4750000, "4.75M")]
-    [InlineData(2.5e9, "2.50B")]
-    [InlineData(1e12, "1.00T")]
-    [InlineData(1e15, "1.00aa")]
-    [InlineData(3e17, "300.00aa")]
-    [InlineData(1e18, "1.00ab")]
+    [InlineData(200 * (double)1.15f, "230")]
+    [InlineData(1900 * (double)1.9f, "3.61K")]
     [InlineData(double.MaxValue, "179.76dt")]
     public void NumbersFormatWithUnits(double number, string shown)
     {

@@ -103,6 +103,23 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AHeroRevivedInABossFightFightsTheBossAgain()
+    {
+        Launch();
+        Click("Canvas/MenuUI/Play");
+        Play(60, () => GlobalVariable.isBossFight);
+        Die();
+        Wait(3.2f);
+        Click("Canvas/GameUI/SaveMe/Watch");
+        Wait(2.1f);
+        Play(20, () => Shown("EnemyPool/Boss/DeadBody"));
+        Wait(3.1f);
+        Assert.Equal(1, GlobalVariable.achievement.achievement_boss);
+        Assert.False(GlobalVariable.isGameOver);
+        Assert.False(Shown("Canvas/GameUI/Settlement"));
+    }
+
+    [Fact]
     public void DeathOffersSaveMeOnceAndTheVideoRevives()
     {
         Launch();
@@ -110,12 +127,14 @@ public class RunTests : GameTest
         Die();
         Wait(3.2f);
         Assert.Equal("9", Text("Canvas/GameUI/SaveMe/CdTime"));
+        Assert.Contains("button Canvas/GameUI/Meter/PauseBtn (not interactable)", Host.Screen());
         Click("Canvas/GameUI/SaveMe/Watch");
         Wait(0.1f);
         Assert.False(Shown("Canvas/GameUI/SaveMe"));
         Wait(2.1f);
         Assert.False(GlobalVariable.isGameOver);
         Assert.False(Spawned(GameManage.Instance.itemPool, "DeadLine"));
+        Assert.DoesNotContain("PauseBtn (not interactable)", Host.Screen());
         Die();
         Wait(3.2f);
         Assert.False(Shown("Canvas/GameUI/SaveMe"));
