@@ -57,8 +57,8 @@ public class HeroChange : MonoBehaviour
     {
         if (GlobalVariable.isHeroActive)
         {
-            GameManage.Instance.CheckHeroStatus();
             GlobalVariable.isHeroActive = false;
+            GameManage.Instance.CheckHeroStatus();
         }
         heroShowIndex = GlobalVariable.player.playerHeroIndex;
         gemShowIndex = GlobalVariable.player.playerJewelIndex;
@@ -133,7 +133,7 @@ public class HeroChange : MonoBehaviour
                     {
                         trialed.SetActive(true);
                         trialLock.SetActive(false);
-                        trialBtn.enabled = false;
+                        trialBtn.interactable = false;
                     }
                 }
                 else
@@ -208,7 +208,7 @@ public class HeroChange : MonoBehaviour
                     {
                         trialed.SetActive(true);
                         trialLock.SetActive(false);
-                        trialBtn.enabled = false;
+                        trialBtn.interactable = false;
                     }
                 }
                 else

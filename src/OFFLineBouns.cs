@@ -83,5 +83,6 @@ public class OFFLineBouns : MonoBehaviour
             rewardMoney *= 3;
         else
             rewardMoney = double.MaxValue;
+        claimCoins.DOText(MathTools.FormatNumber(rewardMoney), 0.5f);
     }
 }

@@ -169,6 +169,8 @@ public class Settlement : MonoBehaviour
                         jackpotBox.GetComponent<DOTweenAnimation>().DOPlayForward();
                         adReward.SetActive(false);
                         bigAdReward.SetActive(true);
+                        jackPotBtn.SetActive(true);
+                        jackPotPanel.SetActive(true);
                     }
                     else
                     {

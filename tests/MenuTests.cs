@@ -69,8 +69,9 @@ public class MenuTests : GameTest
         Assert.Equal("50", Text("Canvas/MenuUI/OffLineBouns/Panel/RewardCoins"));
         Assert.Equal("150", Text("Canvas/MenuUI/OffLineBouns/Panel/Triple/Text"));
         Click("Canvas/MenuUI/OffLineBouns/Panel/Triple");
-        Wait(0.1f);
+        Wait(0.6f);
         Assert.True(Shown("Canvas/MenuUI/OffLineBouns/Panel/Triple/Block"));
+        Assert.Equal("150", Text("Canvas/MenuUI/OffLineBouns/Panel/Claim/Text"));
         Click("Canvas/MenuUI/OffLineBouns/Panel/Claim");
         Wait(2);
         Assert.False(Shown("Canvas/MenuUI/OffLineBouns"));
@@ -105,6 +106,11 @@ public class MenuTests : GameTest
         Assert.Equal(1, SavedPlayer().playerJewelIndex);
         Assert.Equal(1, SavedPlayer().playerHeroIndex);
         Assert.True(Shown("Canvas/MenuUI/HeroShow/Hero1"));
+        Assert.True(Shown("Canvas/MenuUI/ShopBtn/Active"));
+        Click("Canvas/MenuUI/ShopBtn");
+        Click("Canvas/MenuUI/Shop/Back");
+        Assert.True(Shown("Canvas/MenuUI/ShopBtn/Default"));
+        Assert.False(Shown("Canvas/MenuUI/ShopBtn/Active"));
     }
 
     [Fact]

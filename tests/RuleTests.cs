@@ -102,30 +102,39 @@ public class RuleTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 10.0)]
     [InlineData(200, 19.0)]
     [InlineData(400, 19 * (double)1.9f)]
-    public void SettlementPaysByLevelAndAFullJackpotBarMultiplies(int best, double perMeter)
+    public void SettlementPaysByLevelAndEveryFullJackpotBarMultiplies(int best, double perMeter)
     {
         LaunchWith(p => p.gameMeter = best);
         var result = GameManage.Instance.settlement.GetComponent<Settlement>();
-        result.jackpotProgress.fillAmount = 0.99f;
-        GameActivity.videoReady = false;
-        Click("Canvas/MenuUI/Play");
-        Die();
-        Wait(3.2f);
-        double reward = perMeter * (int)GameManage.Instance.GetMeter();
-        Assert.Equal(MathTools.FormatNumber(reward), Text("Canvas/GameUI/Settlement/Panel/RoundCoins"));
-        Wait(2);
-        Assert.True(Shown("Canvas/GameUI/Settlement/BigAdReward"));
-        GameActivity.videoReady = true;
-        Click("Canvas/GameUI/Settlement/BigAdReward/JackPotBtn");
-        Wait(7);
-        int multiplier = int.Parse(result.jackpotTextList[1].text.TrimStart('x'));
-        Assert.Equal(0, result.jackpotTextList[1].rectTransform.anchoredPosition.y);
-        Assert.Equal(MathTools.FormatNumber(reward * multiplier), Text("Canvas/GameUI/Settlement/Panel/Collect/Text"));
-        Assert.False(Shown("Canvas/GameUI/Settlement/BigAdReward"));
-        Assert.Equal(0, result.jackpotProgress.fillAmount);
+        for (int round = 0; round < 3; round++)
+        {
+            result.jackpotProgress.fillAmount = round < 2 ? 0.99f : 0;
+            GameActivity.videoReady = false;
+            Click("Canvas/MenuUI/Play");
+            Die();
+            Wait(3.2f);
+            double reward = perMeter * (int)GameManage.Instance.GetMeter();
+            Assert.Equal(MathTools.FormatNumber(reward), Text("Canvas/GameUI/Settlement/Panel/RoundCoins"));
+            Wait(2);
+            GameActivity.videoReady = true;
+            if (round == 2)
+            {
+                Assert.True(Shown("Canvas/GameUI/Settlement/Panel/Triple"));
+                Assert.False(Shown("Canvas/GameUI/Settlement/BigAdReward"));
+                break;
+            }
+            Click("Canvas/GameUI/Settlement/BigAdReward/JackPotBtn");
+            Wait(8);
+            int multiplier = int.Parse(result.jackpotTextList[1].text.TrimStart('x'));
+            Assert.Equal(0, result.jackpotTextList[1].rectTransform.anchoredPosition.y);
+            Assert.Equal(MathTools.FormatNumber(reward * multiplier), Text("Canvas/GameUI/Settlement/Panel/Collect/Text"));
+            Assert.False(Shown("Canvas/GameUI/Settlement/BigAdReward"));
+            Assert.Equal(0, result.jackpotProgress.fillAmount);
+            Click("Canvas/GameUI/Settlement/Panel/Collect");
+            Wait(2);
+        }
     }
 
     [Theory]

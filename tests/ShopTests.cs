@@ -110,5 +110,20 @@ public class ShopTests : GameTest
         Wait(0.1f);
         Assert.True(Shown("Hero1(Clone)"));
         Assert.False(Shown("Hero0(Clone)"));
+
+        Die();
+        Wait(3.2f);
+        Click("Canvas/GameUI/SaveMe/Close");
+        Wait(2.5f);
+        Click("Canvas/GameUI/Settlement/Panel/Collect");
+        Wait(2);
+        Click("Canvas/MenuUI/ShopBtn");
+        Click(Shop + "Right");
+        Wait(0.4f);
+        Click(Shop + "Right");
+        Wait(0.4f);
+        Click(Shop + "Lock/Trial");
+        Wait(0.1f);
+        Assert.Equal(2, GlobalVariable.trial.heroTrialIndex);
     }
 }
