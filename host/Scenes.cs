@@ -83,13 +83,13 @@ public static class Scenes
         config._heroProperty = new List<Config.HeroProperty>
         {
             new Config.HeroProperty { heroName = "Lantern Boy", heroLevel = Quality.Common, unlockPrice = "0" },
-            new Config.HeroProperty { heroName = "Torch Girl", heroLevel = Quality.Rare, unlockMeter = 200, unlockPrice = "0" },
+            new Config.HeroProperty { heroName = "Torch Girl", heroLevel = Quality.Rare, unlockMeter = 200, productId = "com.example.game.hero1", unlockPrice = "0.99" },
             new Config.HeroProperty { heroName = "Sun Knight", heroLevel = Quality.Legendary, productId = "com.example.game.hero2", unlockPrice = "1.99", isMoneyPrice = true },
         };
         config._gemProperty = new List<Config.GemProperty>
         {
             new Config.GemProperty { gemName = "White Gem", gemLevel = Quality.Common, unlockPrice = "0" },
-            new Config.GemProperty { gemName = "Blue Gem", gemLevel = Quality.UnCommon, unlockMeter = 200, unlockPrice = "0" },
+            new Config.GemProperty { gemName = "Blue Gem", gemLevel = Quality.UnCommon, unlockMeter = 400, productId = "com.example.game.gem1", unlockPrice = "0.49" },
             new Config.GemProperty { gemName = "Red Gem", gemLevel = Quality.Immortal, productId = "com.example.game.gem2", unlockPrice = "0.99", isMoneyPrice = true },
         };
         config._enemyFormations = new List<Config.EnemyFormation>();
@@ -281,7 +281,8 @@ public static class Scenes
             return effect.gameObject;
         });
         var heroShow = Node("HeroShow", ui);
-        menu.showHeroList = Many(3, i => Node("Hero" + i, heroShow.transform, false, false));
+        // Each hero model is blank art: an empty label, so that the screen lists the hero on show.
+        menu.showHeroList = Many(3, i => Label("Model", Node("Hero" + i, heroShow.transform, false, false).transform).transform.parent.gameObject);
 
         Btn("Play", ui, "PLAY", Show(menuUI, false), Show(gameUI), Call(game, "GameStart"));
         menu.noads = Btn("NoAds", ui, "No Ads", Call(menu, "NoAds")).gameObject;
@@ -310,7 +311,7 @@ public static class Scenes
         menu.achievementActive = Node("Active", achievementBtn.transform, false);
         Label("Text", menu.achievementActive.transform, "!");
 
-        events.shop = BuildShop(ui);
+        events.shop = BuildShop(ui, menu);
         var shopBtn = Btn("ShopBtn", ui, "Heroes", Show(events.shop.gameObject));
         menu.heroDefault = Node("Default", shopBtn.transform);
         menu.heroActive = Node("Active", shopBtn.transform, false);
@@ -373,7 +374,7 @@ public static class Scenes
         return achievements.gameObject;
     }
 
-    static HeroChange BuildShop(Transform ui)
+    static HeroChange BuildShop(Transform ui, Menu menu)
     {
         var shop = Add<HeroChange>("Shop", ui, false);
         var t = shop.transform;
@@ -401,7 +402,7 @@ public static class Scenes
         shop.trialed = Node("Trialed", shop.lockModule.transform, false);
         Label("Text", shop.trialed.transform, "On trial for the next run");
         shop.trialLock = Node("TrialLock", shop.lockModule.transform, false);
-        Btn("Back", t, "Back", Call(shop, "Back"), Show(shop.gameObject, false));
+        Btn("Back", t, "Back", Call(shop, "Back"), Call(menu, "RefreshHero"), Show(shop.gameObject, false));
         shop.select = new Sprite { name = "Select" };
         shop.selected = new Sprite { name = "Selected" };
         shop.heroSelected = new Sprite { name = "HeroSelected" };

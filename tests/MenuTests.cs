@@ -90,16 +90,18 @@ public class MenuTests : GameTest
     {
         Launch();
         Click("Canvas/MenuUI/Play");
-        Play(200, () => GlobalVariable.currentGameLevel == 2);
+        Play(400, () => GlobalVariable.currentGameLevel == 3);
+        Wait(0.4f);
+        Assert.Equal("New Gem Unlock", Text("Canvas/GameEvent/Text"));
         Click("Canvas/GameUI/Meter/PauseBtn");
         Wait(0.3f);
         Click("Canvas/GameUI/Pause/Panel/Menu");
         Wait(0.3f);
         var unlock = GameObject.Find("Canvas/MenuUI/Unlock").GetComponent<Unlock>();
-        Assert.Equal("GemIcon1", unlock.icon.sprite.name);
+        Assert.Equal("HeroIcon1", unlock.icon.sprite.name);
         Click("Canvas/MenuUI/Unlock/Panel/Use");
         Wait(0.3f);
-        Assert.Equal("HeroIcon1", unlock.icon.sprite.name);
+        Assert.Equal("GemIcon1", unlock.icon.sprite.name);
         Click("Canvas/MenuUI/Unlock/Panel/Use");
         Wait(0.3f);
         Assert.False(Shown("Canvas/MenuUI/Unlock"));

@@ -32,7 +32,6 @@ public class RunTests : GameTest
         Assert.Equal("Alien1", GameManage.Instance.alien_material.mainTexture.name);
         Assert.Contains("String _|_ ENEMY_DEAD_REWARD _|_ " + 190 * (double)1.9f, Saved);
         Assert.Contains("1#", SavedPlayer().playerHeroArray);
-        Assert.Contains("1#", SavedPlayer().playerJewelArray);
         Wait(0.4f);
         Assert.Equal("New Hero Unlock", Text("Canvas/GameEvent/Text"));
     }

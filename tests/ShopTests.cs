@@ -106,6 +106,7 @@ public class ShopTests : GameTest
         Click(Shop + "Lock/Trial");
         Wait(0.1f);
         Click(Shop + "Back");
+        Assert.True(Shown("Canvas/MenuUI/HeroShow/Hero1"));
         Click("Canvas/MenuUI/Play");
         Wait(0.1f);
         Assert.True(Shown("Hero1(Clone)"));
