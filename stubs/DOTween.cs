@@ -11,8 +11,8 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCirc, OutCirc, InQuart, OutQuart, InBack, OutBack, InElastic, OutElastic, InOutBounce }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Linear, OutSine, OutQuad, InCirc, OutCirc, OutQuart, InBack, InElastic, OutElastic, InOutBounce }
+    public enum LoopType { Restart, Yoyo }
 
     public delegate void TweenCallback();
     public delegate T DOGetter<out T>();

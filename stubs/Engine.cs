@@ -201,11 +201,10 @@ namespace UnityEngine
             foreach (var child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 
-        /// <summary>Destroys every scene object that was not kept across loads.</summary>
+        /// <summary>Destroys every scene object.</summary>
         internal static void ClearScene()
         {
-            foreach (var root in roots.ToArray())
-                if (!root.keep) DestroyNow(root);
+            foreach (var root in roots.ToArray()) DestroyNow(root);
             invokes.Clear();
             routines.Clear();
             destroyQueue.Clear();

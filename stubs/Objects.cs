@@ -1,7 +1,7 @@
 /*
  * Stand-in for UnityEngine's object model (not Unity itself): Object with Unity's null test,
- * GameObject with its components, names, activity and Find, Component, Behaviour, MonoBehaviour
- * (Invoke, coroutines, SendMessage) and Transform / RectTransform with a plain hierarchy.
+ * GameObject with its components, names, activity, Find and SendMessage, Component, Behaviour,
+ * MonoBehaviour (Invoke, coroutines) and Transform / RectTransform with a plain hierarchy.
  */
 using System;
 using System.Collections;
@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !this; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -35,11 +34,6 @@ namespace UnityEngine
             return (T)Engine.Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
         }
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) go.keep = true;
-        }
     }
 
     public sealed class GameObject : Object
@@ -47,7 +41,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool activeSelfValue = true;
         [NonSerialized] internal bool asset;
-        [NonSerialized] internal bool keep;
         string objectName;
         public string tag = "Untagged";
 
@@ -188,7 +181,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -231,7 +223,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -242,7 +234,6 @@ namespace UnityEngine
         public Transform parent { get { return parentTransform; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 position
         {

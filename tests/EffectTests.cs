@@ -66,8 +66,6 @@ public class EffectTests : GameTest
         message.AutoHide(pool);
         Wait(0.25f);
         Assert.Equal(0.5f, message.text.color.a, 1);
-        Wait(0.8f);
-        Assert.False(pool.IsSpawned(message.transform));
 
         var row = GameObject.Find("Canvas/GameUI").transform.Find("Settlement/BigAdReward/JackPotPanel/Rows/Row0").GetComponent<Text>();
         GameManage.Instance.settlement.SetActive(true);

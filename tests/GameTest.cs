@@ -105,21 +105,23 @@ public abstract class GameTest
         return LitJson.JsonMapper.ToObject<Player>(line.Substring(line.LastIndexOf(" _|_ ") + 5));
     }
 
-    /// <summary>Holds the screen while a monster (or an item) stands in the light, as a player would.</summary>
+    /// <summary>Holds the screen while a monster (or an item, but for markers) stands 0 to 3 units ahead of the hero,
+    /// whatever its side, as a player would.</summary>
     protected static void Play(float seconds, Func<bool> until = null, bool items = true)
     {
+        bool held = false;
         for (float t = 0; t < seconds && (until == null || !until()); t += 0.05f)
         {
             Vector3 hero = GameManage.Instance.GetHeroPostion();
             bool target = GameManage.Instance.enemyPool.Concat(items ? GameManage.Instance.itemPool : Enumerable.Empty<Transform>())
                 .Any(m => m.GetComponent<ItemController>()?.isMarker != true && m.position.z - hero.z <= 3f && m.position.z >= hero.z);
-            if (target != Input.GetMouseButton(0)) Host.Execute(target ? "press" : "release");
+            if (target != held) Host.Execute((held = target) ? "press" : "release");
             Wait(0.05f);
         }
         Host.Execute("release");
     }
 
-    /// <summary>Play, then wait without holding until the run ends.</summary>
+    /// <summary>Lets go of the screen and waits until the run ends (a monster reaches the hero), at most 60 s.</summary>
     protected static void Die()
     {
         Host.Execute("release");

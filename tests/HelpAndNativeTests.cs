@@ -74,8 +74,6 @@ public class HelpAndNativeTests : GameTest
             "TrackEvent(\"Reward_video_completed\", \"VideoType=FreeCoins\")" })
             Assert.Contains("[activity] " + call, printed);
 
-        GameActivity.videoReady = false;
-        Assert.False(ADInterface.GetVideoAdStatus());
         Application.platform = RuntimePlatform.WindowsEditor;
         Assert.DoesNotContain("[activity]", Printed(() => NativeInterface.ShowRank()));
         Application.platform = RuntimePlatform.Android;

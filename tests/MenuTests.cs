@@ -169,6 +169,11 @@ public class MenuTests : GameTest
         Assert.False(Shown("Canvas/MenuUI/NoAds"));
         Assert.True(Shown("Canvas/MenuUI/Rank"));
         Assert.Contains("Boolean _|_ AD_STATUS _|_ False", Saved);
-        Assert.DoesNotContain("ShowInterstitial", Printed(() => ADInterface.ShowInterstitial()));
+        Click("Canvas/MenuUI/Play");
+        Click("Canvas/GameUI/Meter/PauseBtn");
+        Wait(0.3f);
+        Click("Canvas/GameUI/Pause/Panel/Resume");
+        Wait(4.5f);
+        Assert.DoesNotContain("ShowInterstitial", Printed(() => { Click("Canvas/GameUI/Meter/PauseBtn"); Wait(0.3f); }));
     }
 }

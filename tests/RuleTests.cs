@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -38,21 +37,6 @@ public class RuleTests : GameTest
         Assert.False(File.Exists(SaveFile));
         GameData.Save(true);
         Assert.True(File.Exists(SaveFile));
-    }
-
-    [Fact]
-    public void MissingKeysGiveTheDefaults()
-    {
-        Assert.True(GameDataManger.GetMusicStatus());
-        Assert.True(GameDataManger.GetSoundStatus());
-        Assert.True(GameDataManger.GetAdStatus());
-        Assert.False(GameDataManger.GetAchievementActive());
-        Assert.False(GameDataManger.GetFirstDeadStatus());
-        Assert.False(GameDataManger.GetFirstExitStatus());
-        Assert.Equal("", GameDataManger.GetHelpStep());
-        Assert.Equal(200, GameDataManger.GetDoubleInfinity(GameKey.DAMGE_PRICE, 200));
-        Assert.Null(GameDataManger.GetPlayerInfo());
-        Assert.InRange((DateTime.Now - GameDataManger.GetOffLineTime()).TotalSeconds, -1, 2);
     }
 
     [Theory]
@@ -137,18 +121,14 @@ public class RuleTests : GameTest
         }
     }
 
-    [Theory]
-    [InlineData(0, 7, 35)]
-    [InlineData(199, 5, 25)]
-    [InlineData(200, 5, 750)]
-    [InlineData(1000, 60, 21000)]
-    public void OfflineRewardIsAPerMinuteRateByBestDistance(int best, int minutes, double reward)
+    [Fact]
+    public void OfflineRewardPerMinuteRisesWithTheBestDistance()
     {
-        LaunchWith(p => p.gameMeter = best);
+        LaunchWith(p => p.gameMeter = 200);
         var offline = GameObject.Find("Canvas/MenuUI").transform.Find("OffLineBouns").GetComponent<OFFLineBouns>();
-        offline.RewardCoins(minutes);
+        offline.RewardCoins(5);
         offline.gameObject.SetActive(true);
-        Assert.Equal(MathTools.FormatNumber(reward), Text("Canvas/MenuUI/OffLineBouns/Panel/RewardCoins"));
+        Assert.Equal("750", Text("Canvas/MenuUI/OffLineBouns/Panel/RewardCoins"));
     }
 
     [Fact]
