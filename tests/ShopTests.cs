@@ -94,37 +94,28 @@ public class ShopTests : GameTest
     {
         Launch();
         Click("Canvas/MenuUI/Play");
-        Die();
-        Wait(3.2f);
-        Click("Canvas/GameUI/SaveMe/Close");
-        Wait(2.5f);
-        Click("Canvas/GameUI/Settlement/Panel/Collect");
-        Wait(2);
-        Click("Canvas/MenuUI/ShopBtn");
-        Click(Shop + "Right");
-        Wait(0.4f);
-        Click(Shop + "Lock/Trial");
-        Wait(0.1f);
-        Click(Shop + "Back");
-        Assert.True(Shown("Canvas/MenuUI/HeroShow/Hero1"));
-        Click("Canvas/MenuUI/Play");
-        Wait(0.1f);
-        Assert.True(Shown("Hero1(Clone)"));
-        Assert.False(Shown("Hero0(Clone)"));
-
-        Die();
-        Wait(3.2f);
-        Click("Canvas/GameUI/SaveMe/Close");
-        Wait(2.5f);
-        Click("Canvas/GameUI/Settlement/Panel/Collect");
-        Wait(2);
-        Click("Canvas/MenuUI/ShopBtn");
-        Click(Shop + "Right");
-        Wait(0.4f);
-        Click(Shop + "Right");
-        Wait(0.4f);
-        Click(Shop + "Lock/Trial");
-        Wait(0.1f);
-        Assert.Equal(2, GlobalVariable.trial.heroTrialIndex);
+        for (int hero = 1; hero <= 2; hero++)
+        {
+            Die();
+            Wait(3.2f);
+            Click("Canvas/GameUI/SaveMe/Close");
+            Wait(2.5f);
+            Click("Canvas/GameUI/Settlement/Panel/Collect");
+            Wait(2);
+            Click("Canvas/MenuUI/ShopBtn");
+            for (int i = 0; i < hero; i++)
+            {
+                Click(Shop + "Right");
+                Wait(0.4f);
+            }
+            Click(Shop + "Lock/Trial");
+            Wait(0.1f);
+            Click(Shop + "Back");
+            Assert.True(Shown("Canvas/MenuUI/HeroShow/Hero" + hero));
+            Click("Canvas/MenuUI/Play");
+            Wait(0.1f);
+            Assert.True(Shown("Hero" + hero + "(Clone)"));
+            Assert.False(Shown("Hero0(Clone)"));
+        }
     }
 }
