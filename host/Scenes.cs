@@ -281,8 +281,13 @@ public static class Scenes
             return effect.gameObject;
         });
         var heroShow = Node("HeroShow", ui);
-        // Each hero model is blank art: an empty label, so that the screen lists the hero on show.
-        menu.showHeroList = Many(3, i => Label("Model", Node("Hero" + i, heroShow.transform, false, false).transform).transform.parent.gameObject);
+        menu.showHeroList = Many(3, i =>
+        {
+            var hero = Node("Hero" + i, heroShow.transform, false, false);
+            // The model is blank art: an empty label, so that the screen lists the hero on show.
+            Label("Model", hero.transform);
+            return hero;
+        });
 
         Btn("Play", ui, "PLAY", Show(menuUI, false), Show(gameUI), Call(game, "GameStart"));
         menu.noads = Btn("NoAds", ui, "No Ads", Call(menu, "NoAds")).gameObject;
