@@ -33,10 +33,9 @@ public class GameTips : MonoBehaviour
     {
         //世界转屏幕
         Vector3 mScreenPointPos = Camera.main.WorldToScreenPoint(worldGo.position);
-        //屏幕转ui
-        Vector3 mUiPoint = canvas.worldCamera.ScreenToWorldPoint(mScreenPointPos);
-        //世界坐标转Vector2
-        Vector2 mUiPoint2D = new Vector2(mUiPoint.x, mUiPoint.y);
+        //屏幕转ui（画布内坐标；Overlay 画布的 worldCamera 为 null）
+        Vector2 mUiPoint2D;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mScreenPointPos, canvas.worldCamera, out mUiPoint2D);
         return mUiPoint2D;
     }
 

@@ -1,7 +1,8 @@
 /*
  * Stand-in for UnityEngine's object model (not Unity itself): Object with Unity's null test,
  * GameObject with its components, names, activity, Find and SendMessage, Component, Behaviour,
- * MonoBehaviour (Invoke, coroutines) and Transform / RectTransform with a plain hierarchy.
+ * MonoBehaviour (Invoke, coroutines) and Transform / RectTransform with a plain hierarchy, and
+ * RectTransformUtility's screen-to-rectangle conversion.
  */
 using System;
 using System.Collections;
@@ -284,5 +285,17 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+    }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>A screen point in the rectangle's own space. With no camera (an overlay canvas)
+        /// screen and world agree; else the camera's projection gives the world point.</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 world = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint);
+            localPoint = world - rect.position;
+            return true;
+        }
     }
 }

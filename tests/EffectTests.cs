@@ -60,6 +60,14 @@ public class EffectTests : GameTest
         Wait(0.2f);
         Assert.False(shown.enabled);
         Assert.Equal(Color.white, shown.color);
+        // On an overlay canvas (no camera, its rectangle at the screen's centre) the popup lands at
+        // the target's screen point, measured from the canvas.
+        tips.mCanvas.worldCamera = null;
+        tips.mCanvas.transform.position = new Vector3(400, 300, 0);
+        var target = GameObject.Find("Hero0(Clone)").transform;
+        target.position = new Vector3(100, 500, 2);
+        tips.ShowEnemyDead(target);
+        Assert.Equal(new Vector2(-300, 200), tips.message.GetComponentsInChildren<Text>().Single(t => t.enabled).rectTransform.anchoredPosition);
 
         var pool = GameManage.Instance.messagePool;
         var message = pool.Spawn("DeadTipsNormal", Vector3.zero, Quaternion.identity).GetComponent<AutoDespawn>();
