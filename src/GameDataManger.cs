@@ -5,6 +5,7 @@
  */
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class GameDataManger : MonoBehaviour
 {
@@ -100,16 +101,16 @@ public class GameDataManger : MonoBehaviour
 
     public static void SetOffLineTime()
     {
-        // Stored as text in the current culture's format; GetOffLineTime parses it back with
-        // Convert.ToDateTime.
-        GameData.SetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.ToString());
+        // Stored as text in the invariant culture's format, so a change of the device's region
+        // between sessions does not change how GetOffLineTime parses it back with Convert.ToDateTime.
+        GameData.SetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.ToString(CultureInfo.InvariantCulture));
         GameData.Save();
     }
 
     public static DateTime GetOffLineTime()
     {
         // With no saved time the default is now, so the elapsed offline time comes out near zero.
-        return Convert.ToDateTime(GameData.GetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.ToString()));
+        return Convert.ToDateTime(GameData.GetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     public static void SaveHelpStep()
@@ -152,8 +153,8 @@ public class GameDataManger : MonoBehaviour
     public static void SetDoubleInfinity(GameKey key, double infinityNumber)
     {
         // Doubles are kept as strings, so they bypass GameData's Double branch; GetDoubleInfinity
-        // parses them back.
-        GameData.SetString(key.ToString(), infinityNumber.ToString());
+        // parses them back. Both use the invariant culture, whatever the device's region.
+        GameData.SetString(key.ToString(), infinityNumber.ToString(CultureInfo.InvariantCulture));
         GameData.Save();
     }
 
@@ -161,6 +162,6 @@ public class GameDataManger : MonoBehaviour
     {
         // The default is formatted and parsed again, so a missing key returns the default; text
         // that is not a number makes double.Parse throw.
-        return double.Parse(GameData.GetString(key.ToString(), defaultValue.ToString()));
+        return double.Parse(GameData.GetString(key.ToString(), defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 }

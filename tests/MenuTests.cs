@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -64,7 +65,7 @@ public class MenuTests : GameTest
     {
         Launch();
         File.WriteAllText(SaveFile, string.Join("\n_|_\n", Saved.Split("\n_|_\n").Select(e =>
-            e.StartsWith("String _|_ OFFLINE_TIME") ? "String _|_ OFFLINE_TIME _|_ " + DateTime.Now.AddMinutes(-10) : e)));
+            e.StartsWith("String _|_ OFFLINE_TIME") ? "String _|_ OFFLINE_TIME _|_ " + DateTime.Now.AddMinutes(-10).ToString(CultureInfo.InvariantCulture) : e)));
         Relaunch();
         Assert.Equal("50", Text("Canvas/MenuUI/OffLineBouns/Panel/RewardCoins"));
         Assert.Equal("150", Text("Canvas/MenuUI/OffLineBouns/Panel/Triple/Text"));
@@ -79,7 +80,7 @@ public class MenuTests : GameTest
         Assert.Equal("150", Text("Canvas/MenuUI/Coins"));
 
         Host.Execute("pause");
-        GameData.SetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.AddMinutes(-6).ToString());
+        GameData.SetString(GameKey.OFFLINE_TIME.ToString(), DateTime.Now.AddMinutes(-6).ToString(CultureInfo.InvariantCulture));
         Host.Execute("resume");
         Wait(0.5f);
         Assert.Equal("30", Text("Canvas/MenuUI/OffLineBouns/Panel/RewardCoins"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine;
@@ -30,7 +31,7 @@ public class RunTests : GameTest
         Assert.False(GlobalVariable.isGameOver);
         Assert.Equal("200 m", Text("Canvas/GameUI/Meter/MeterText"));
         Assert.Equal("Alien1", GameManage.Instance.alien_material.mainTexture.name);
-        Assert.Contains("String _|_ ENEMY_DEAD_REWARD _|_ " + 190 * (double)1.9f, Saved);
+        Assert.Contains("String _|_ ENEMY_DEAD_REWARD _|_ " + (190 * (double)1.9f).ToString(CultureInfo.InvariantCulture), Saved);
         Assert.Contains("1#", SavedPlayer().playerHeroArray);
         Wait(0.4f);
         Assert.Equal("New Hero Unlock", Text("Canvas/GameEvent/Text"));
