@@ -247,10 +247,10 @@ public class Settlement : MonoBehaviour
             // seconds; this scale tween is the spin timer.
             jackpot.rectTransform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), UnityEngine.Random.Range(4, 7)).OnComplete(() => {
 
-                jackpot.rectTransform.DOScale(Vector3.one, 0.3f);
                 jackpot.rectTransform.DORotate(Vector3.zero, 0.1f).OnComplete(() =>
                 {
                     jackpot.rectTransform.DOKill(false);
+                    jackpot.rectTransform.DOScale(Vector3.one, 0.3f);
                 });
 
                 // Stops all rows and snaps them to y 100, 0, -100, -200 and -300; only row 1 lands
