@@ -222,7 +222,7 @@ public class GameManage : MonoBehaviour {
 				lastHero=GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex;
 			}
 		}
-		GetHeroLightRotation(GlobalVariable.player.playerHeroIndex);
+		GetHeroLightRotation(lastHero);
 		hero.InitLightRange();
 		hero.ContiuneMove();
 
