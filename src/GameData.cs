@@ -25,7 +25,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     private static bool isLoaded = false;
     /// <summary>
-    /// Every Set raises this flag; Save skips the write while it is false unless forced.
+    /// Every Set and Remove raises this flag; Save skips the write while it is false unless forced.
     /// </summary>
     private static bool hasChanged = false;
     private const string SEPARATOR_ITEM = "\n_|_\n";
@@ -240,7 +240,10 @@ public class GameData : MonoBehaviour
     public static void Remove(string key)
     {
         if (mapGameData.ContainsKey(key))
+        {
             mapGameData.Remove(key);
+            hasChanged = true;
+        }
     }
 
     public static void Save(bool force = false)
