@@ -84,6 +84,12 @@ public class ShopTests : GameTest
         Click(Shop + "GemTab");
         Assert.Equal("GEM SELECT", Text(Shop + "Title"));
         Assert.Equal("White Gem", Text(Shop + "Name"));
+        // The Trial button, off while the trialed hero was on show, works again for a gem.
+        Click(Shop + "Right");
+        Wait(0.4f);
+        Click(Shop + "Lock/Trial");
+        Wait(0.1f);
+        Assert.Equal(1, GlobalVariable.trial.gemTrialIndex);
         Click(Shop + "Back");
         Assert.False(Shown("Canvas/MenuUI/Shop"));
         Assert.Equal("menuBGM", SoundManage.Instance.bgm.clip.name);
