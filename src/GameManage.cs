@@ -83,7 +83,7 @@ public class GameManage : MonoBehaviour {
 
 	private HeroController hero;
 
-	private int scene_distance=80;
+	private int scene_distance=GlobalVariable.SCENE_OUT_DISTANCE;
 
 	private float scene_meter;
 
@@ -157,7 +157,7 @@ public class GameManage : MonoBehaviour {
 	void Update () {
         
         if (!GlobalVariable.isGameOver && !GlobalVariable.isBossFight){
-            scene_meter += Time.deltaTime*0.5f*4;
+            scene_meter += Time.deltaTime*GlobalVariable.SCENE_MOVE_SPEED*4;
 			if (scene_meter > GlobalVariable.player.gameMeter) {
 				GlobalVariable.achievement.achievement_meter = (int)scene_meter;
 			}
@@ -173,7 +173,7 @@ public class GameManage : MonoBehaviour {
 			}
 
 			if(!itemRuneIsShow){
-				if(scene_meter >= 20+(bossIndex*100)){
+				if(scene_meter >= GlobalVariable.RUNE_REFRESH_POINT+(bossIndex*100)){
 					ItemManage.Instance.CreateRuneItem();
 					itemRuneIsShow=true;
 				}
@@ -187,7 +187,7 @@ public class GameManage : MonoBehaviour {
 				}	
 			}
 
-			if (scene_meter >= 200*GlobalVariable.currentGameLevel && !isCheckPoint) {
+			if (scene_meter >= GlobalVariable.LEVEL_SINGLE_DISTANCE*GlobalVariable.currentGameLevel && !isCheckPoint) {
 				isCheckPoint=true;
 				LevelUp();
 			}
@@ -228,16 +228,16 @@ public class GameManage : MonoBehaviour {
 
 		SwitchPauseBtnStatus(true);
 
-		GlobalVariable.currentGameLevel=(GlobalVariable.player.gameMeter/200)+1;
+		GlobalVariable.currentGameLevel=(GlobalVariable.player.gameMeter/GlobalVariable.LEVEL_SINGLE_DISTANCE)+1;
         GlobalVariable.isGameOver=false;
 		GlobalVariable.isBossFight=false;
 		NativeInterface.TrackEvent(TrackEventID.GameStartTimes);
 
 		isSaveMe=false;
-		scene_meter=(GlobalVariable.currentGameLevel-1)*200;
+		scene_meter=(GlobalVariable.currentGameLevel-1)*GlobalVariable.LEVEL_SINGLE_DISTANCE;
 
 		roundMeter=scene_meter;
-		bossFightMeter=80+((GlobalVariable.currentGameLevel-1)*200);
+		bossFightMeter=GlobalVariable.BOSS_FIRST_POINT+((GlobalVariable.currentGameLevel-1)*GlobalVariable.LEVEL_SINGLE_DISTANCE);
 		bossIndex=(bossFightMeter/100);
 
 		EnemyManage.Instance.StartGame();
@@ -250,7 +250,7 @@ public class GameManage : MonoBehaviour {
 		spriteCreateTime=UnityEngine.Random.Range(3,6);
 
 		if(GlobalVariable.player.gameMeter>0){
-			ItemManage.Instance.CreateBestLine(hero.transform.position.z+(GlobalVariable.player.gameMeter%200/4f));
+			ItemManage.Instance.CreateBestLine(hero.transform.position.z+(GlobalVariable.player.gameMeter%GlobalVariable.LEVEL_SINGLE_DISTANCE/4f));
 		}
 		ItemManage.Instance.CreateCheckPoint(hero.transform.position.z+50);
 
@@ -419,7 +419,7 @@ public class GameManage : MonoBehaviour {
 	}
 
 	public void LevelUp(){
-		GlobalVariable.achievement.achievement_meter = GlobalVariable.currentGameLevel*200;
+		GlobalVariable.achievement.achievement_meter = GlobalVariable.currentGameLevel*GlobalVariable.LEVEL_SINGLE_DISTANCE;
 		CheckAchievement(4);
 		CheckUnlockHeroAndGem ();
 		GlobalVariable.currentGameLevel++;
@@ -468,10 +468,10 @@ public class GameManage : MonoBehaviour {
 
 	public void BossFightOver(){
 		bossIndex++;
-		bossFightMeter=80+(100*bossIndex);
+		bossFightMeter=GlobalVariable.BOSS_FIRST_POINT+(100*bossIndex);
 
 		Camera.main.transform.DOMove(GlobalVariable.CAMERA_DEFAULT,2f);
-		Camera.main.DOFieldOfView(64,2f);
+		Camera.main.DOFieldOfView(GlobalVariable.CAMERA_Field,2f);
         SoundManage.Instance.BossDie();
 		Camera.main.transform.DORotate(GlobalVariable.CAMERA_ROTATION,2f).OnComplete(()=>{
 			GlobalVariable.isBossFight=false;
@@ -531,7 +531,7 @@ public class GameManage : MonoBehaviour {
 			});
 		}else{
 			Camera.main.transform.DOMove(GlobalVariable.CAMERA_DEFAULT,2f);
-			Camera.main.DOFieldOfView(64,2f);
+			Camera.main.DOFieldOfView(GlobalVariable.CAMERA_Field,2f);
 			Camera.main.transform.DORotate(GlobalVariable.CAMERA_ROTATION,2f).OnComplete(()=>{
 				EnemyManage.Instance.CreateEnemy();
 		     });
@@ -544,7 +544,7 @@ public class GameManage : MonoBehaviour {
 		enemyPool.DespawnAll();
 
 		Camera.main.transform.DOMove(GlobalVariable.CAMERA_DEFAULT,2f);
-		Camera.main.DOFieldOfView(64,2f);
+		Camera.main.DOFieldOfView(GlobalVariable.CAMERA_Field,2f);
 		Camera.main.transform.DORotate(GlobalVariable.CAMERA_ROTATION,2f);
 
 		menu.CheckHelpToNewbie("1");

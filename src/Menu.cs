@@ -47,7 +47,7 @@ public class Menu : MonoBehaviour
 
     void Init()
     {
-        offlineReward = GlobalVariable.player.gameMeter / 200 + 1  < 2 ? 5 : 50 + 50 * ((GlobalVariable.player.gameMeter / 200 + 1));
+        offlineReward = GlobalVariable.player.gameMeter / GlobalVariable.LEVEL_SINGLE_DISTANCE + 1  < 2 ? 5 : 50 + 50 * ((GlobalVariable.player.gameMeter / GlobalVariable.LEVEL_SINGLE_DISTANCE + 1));
         coins.text = MathTools.FormatNumber(GlobalVariable.player.playerCoins);
         bestMeter.text = GlobalVariable.player.gameMeter + " m";
         offlineMinMoney.text = MathTools.FormatNumber(offlineReward) + " / Min";

@@ -28,18 +28,18 @@ public class Meter : MonoBehaviour
     public void Init()
     {
         isBeyond = false;
-        meterText.text = 200 * (GlobalVariable.currentGameLevel -1) + " m";
-        endText.text = 200 * GlobalVariable.currentGameLevel + " m";
+        meterText.text = GlobalVariable.LEVEL_SINGLE_DISTANCE * (GlobalVariable.currentGameLevel -1) + " m";
+        endText.text = GlobalVariable.LEVEL_SINGLE_DISTANCE * GlobalVariable.currentGameLevel + " m";
         bestPostion.gameObject.SetActive(true);
-        bestPostion.anchoredPosition = new Vector2(5 + GlobalVariable.player.gameMeter % 200 * 1.65f, 5);
+        bestPostion.anchoredPosition = new Vector2(5 + GlobalVariable.player.gameMeter % GlobalVariable.LEVEL_SINGLE_DISTANCE * 1.65f, 5);
         bestMeterText.text = GlobalVariable.player.gameMeter + " m";
         coinText.text = MathTools.FormatNumber(GlobalVariable.player.playerCoins);
     }
     private void RefreshDistance()
     {
         currentMeterText.text = (int)GameManage.Instance.GetMeter() + " m";
-        levelProgress.fillAmount = (GameManage.Instance.GetMeter() % 200) / 200;
-        currentPostion.anchoredPosition = new Vector2(5 + (GameManage.Instance.GetMeter() % 200) * 1.65f, 5);
+        levelProgress.fillAmount = (GameManage.Instance.GetMeter() % GlobalVariable.LEVEL_SINGLE_DISTANCE) / GlobalVariable.LEVEL_SINGLE_DISTANCE;
+        currentPostion.anchoredPosition = new Vector2(5 + (GameManage.Instance.GetMeter() % GlobalVariable.LEVEL_SINGLE_DISTANCE) * 1.65f, 5);
         if (GameManage.Instance.GetMeter() >= GlobalVariable.player.gameMeter && GlobalVariable.player.gameMeter > 0 && !isBeyond)
         {
             GameManage.Instance.ShowGameStatusTips("New Record",Color.white);
@@ -55,8 +55,8 @@ public class Meter : MonoBehaviour
     //重置数值
     public void ResetPostion()
     {
-        meterText.text =  200 *(GlobalVariable.currentGameLevel - 1) + " m";
-        endText.text = 200 * GlobalVariable.currentGameLevel + " m";
+        meterText.text =  GlobalVariable.LEVEL_SINGLE_DISTANCE *(GlobalVariable.currentGameLevel - 1) + " m";
+        endText.text = GlobalVariable.LEVEL_SINGLE_DISTANCE * GlobalVariable.currentGameLevel + " m";
     }
 
     public void SwitchPauseStatus(bool status)

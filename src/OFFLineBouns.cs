@@ -40,7 +40,7 @@ public class OFFLineBouns : MonoBehaviour
 
     public void RewardCoins(int time)
     {
-        rewardMoney = GlobalVariable.player.gameMeter / 200 + 1 < 2 ? 5 : 50 + 50 * ((GlobalVariable.player.gameMeter / 200 + 1));
+        rewardMoney = GlobalVariable.player.gameMeter / GlobalVariable.LEVEL_SINGLE_DISTANCE + 1 < 2 ? 5 : 50 + 50 * ((GlobalVariable.player.gameMeter / GlobalVariable.LEVEL_SINGLE_DISTANCE + 1));
         if (rewardMoney * time >= double.MaxValue)
         {
             rewardMoney = double.MaxValue;
