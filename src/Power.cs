@@ -14,7 +14,7 @@ public class Power : MonoBehaviour {
     public GameObject coinsReward;
     public GameObject redLight;
 
-    private float time = 3;
+    private float time = GlobalVariable.HERO_DEFAULT_DURATION;
     private float overloadTime = 0;
     private float tempTime;
     private float lightRewardTime;
@@ -42,7 +42,7 @@ public class Power : MonoBehaviour {
                 if (isLightReward)
                 {
                     lightRewardTime -= Time.deltaTime;
-                    lightRewardValue.fillAmount = lightRewardTime / 10;
+                    lightRewardValue.fillAmount = lightRewardTime / GlobalVariable.LIGHT_REWARD_TIME;
                     if (lightRewardTime <= 0)
                     {
                         GameManage.Instance.UnActiveSuperLight();
@@ -51,7 +51,7 @@ public class Power : MonoBehaviour {
                 if (isCoinsReward)
                 {
                     coinsRewardTime -= Time.deltaTime;
-                    coinsRewardValue.fillAmount = coinsRewardTime / 10;
+                    coinsRewardValue.fillAmount = coinsRewardTime / GlobalVariable.COINS_REWARD_TIME;
                     if (coinsRewardTime <= 0)
                     {
                         GameManage.Instance.UnActiveCoinsReward();
@@ -92,7 +92,7 @@ public class Power : MonoBehaviour {
         else
         {
             overloadTime += Time.deltaTime;
-            if (overloadTime >= 1f)
+            if (overloadTime >= GlobalVariable.OVERLOAD_TIME)
             {
                 overloadTime = 0;
                 isOverload = false;
@@ -132,13 +132,13 @@ public class Power : MonoBehaviour {
 
     public void LoadPowerTime()
     {
-        time = 3 + (GlobalVariable.player.playerTimeLevel - 1) * 0.05f;
+        time = GlobalVariable.HERO_DEFAULT_DURATION + (GlobalVariable.player.playerTimeLevel - 1) * GlobalVariable.HERO_UPGRADE_DURATION;
         tempTime = time;
     }
     public void InGamePowerUpGrade()
     {
-        time += 0.05f;
-        tempTime += 0.05f;
+        time += GlobalVariable.HERO_UPGRADE_DURATION;
+        tempTime += GlobalVariable.HERO_UPGRADE_DURATION;
     }
     public void PowerFull()
     {
@@ -158,13 +158,13 @@ public class Power : MonoBehaviour {
         isLightReward = true;
         lightReward.SetActive(true);
         GlobalVariable.superDamageStatus = true;
-        lightRewardTime = 10;
+        lightRewardTime = GlobalVariable.LIGHT_REWARD_TIME;
     }
     public void ActiveCoins()
     {
         isCoinsReward = true;
         coinsReward.gameObject.SetActive(true);
-        coinsRewardTime = 10;
+        coinsRewardTime = GlobalVariable.COINS_REWARD_TIME;
         GlobalVariable.coinsFeastStatus = true;
     }
     public void StopLight()

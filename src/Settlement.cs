@@ -161,7 +161,7 @@ public class Settlement : MonoBehaviour
             {
                 // Each round adds its meters divided by 400; for example, 100 m adds 0.25 to the
                 // bar over two seconds.
-                jackpotProgress.DOFillAmount(jackpotProgress.fillAmount + ( GameManage.Instance.GetRoundMeter() / 400f), 2f).OnComplete(() =>
+                jackpotProgress.DOFillAmount(jackpotProgress.fillAmount + ( GameManage.Instance.GetRoundMeter() / GlobalVariable.JACKPOT_METER), 2f).OnComplete(() =>
                 {
                     if (jackpotProgress.fillAmount >= 1f)
                     {

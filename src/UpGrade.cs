@@ -161,16 +161,16 @@ public class UpGrade : MonoBehaviour {
         switch (index)
         {
             case 0:
-                result = GlobalVariable.player.playerDamageLevel >= 999 ? "MAX" : GlobalVariable.player.playerDamageLevel.ToString();
+                result = GlobalVariable.player.playerDamageLevel >= GlobalVariable.HERO_SKILL_DAMAGE_MAX_LEVEL ? "MAX" : GlobalVariable.player.playerDamageLevel.ToString();
                 break;
             case 1:
-                result = GlobalVariable.player.playerDisatanceLevel >= 30 ? "MAX" : GlobalVariable.player.playerDisatanceLevel.ToString();
+                result = GlobalVariable.player.playerDisatanceLevel >= GlobalVariable.HERO_SKILL_RANGE_MAX_LEVEL ? "MAX" : GlobalVariable.player.playerDisatanceLevel.ToString();
                 break;
             case 2:
-                result = GlobalVariable.player.playerTimeLevel >= 999 ? "MAX" : GlobalVariable.player.playerTimeLevel.ToString();
+                result = GlobalVariable.player.playerTimeLevel >= GlobalVariable.HERO_SKILL_DURATION_MAX_LEVEL ? "MAX" : GlobalVariable.player.playerTimeLevel.ToString();
                 break;
             case 3:
-                result = GlobalVariable.player.playerCritLevel >= 60 ? "MAX" : GlobalVariable.player.playerCritLevel.ToString();
+                result = GlobalVariable.player.playerCritLevel >= GlobalVariable.HERO_SKILL_CRIT_MAX_LEVEL ? "MAX" : GlobalVariable.player.playerCritLevel.ToString();
                 break;
         }
         return result;
@@ -224,13 +224,13 @@ public class UpGrade : MonoBehaviour {
         switch (index)
         {
             case 0:
-                result = GlobalVariable.player.playerDamageLevel * 7 + "%";
+                result = GlobalVariable.player.playerDamageLevel * GlobalVariable.HERO_SKILL_DEFAULT_DAMAGE_DESC + "%";
                 break;
             case 1:
-                result = GlobalVariable.player.playerDisatanceLevel * 5 + "%";
+                result = GlobalVariable.player.playerDisatanceLevel * GlobalVariable.HERO_SKILL_DEFAULT_RANGE_DESC + "%";
                 break;
             case 2:
-                result = GlobalVariable.player.playerTimeLevel * 3 + "%";
+                result = GlobalVariable.player.playerTimeLevel * GlobalVariable.HERO_SKILL_DEFAULT_DURATION__DESC + "%";
                 break;
             case 3:
                 result = GlobalVariable.player.playerCritLevel + "%";
