@@ -103,7 +103,7 @@ public class AchievementItem : MonoBehaviour {
                     currentCondition = GlobalVariable.achievement.achievement_upGrade;
                     break;
             }
-            achievementProgress.fillAmount = (float)currentCondition / (float)completedCondition;
+            achievementProgress.fillAmount = (float)currentCondition / completedCondition;
         }
     }
 

@@ -30,7 +30,7 @@ public class FreeCoins : MonoBehaviour {
         SoundManage.Instance.FreeCoins();
         panel.DOScale(Vector3.one, 0.2f).SetEase(Ease.InElastic);
         int level = GlobalVariable.player.playerDamageLevel + GlobalVariable.player.playerDisatanceLevel + GlobalVariable.player.playerTimeLevel + GlobalVariable.player.playerCritLevel - 4;
-        rewardCoins = level == 0 ? GlobalVariable.free_gold_reward : GlobalVariable.free_gold_reward; ;
+        rewardCoins = level == 0 ? GlobalVariable.free_gold_reward : GlobalVariable.free_gold_reward;
         rewardContent.text = defaultText.Replace("%", MathTools.FormatNumber(rewardCoins));
     }
     public void Close()

@@ -49,12 +49,11 @@ public class GameData : MonoBehaviour
 
             if (!string.IsNullOrEmpty(strDat))
             {
-                string txtDat = strDat;
                 mapGameData.Clear();
 
                 // Empty pieces are dropped, so the separator after the last entry leaves no blank
                 // item.
-                string[] lstDat = txtDat.Split(new string[] { SEPARATOR_ITEM }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lstDat = strDat.Split(new string[] { SEPARATOR_ITEM }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string item in lstDat)
                 {
                     try
@@ -290,7 +289,6 @@ public class GameData : MonoBehaviour
             }
         }
 
-        string strData = txtDat;
-        File.WriteAllText(fileName, strData);
+        File.WriteAllText(fileName, txtDat);
     }
 }

@@ -204,13 +204,13 @@ public class GameManage : MonoBehaviour {
 		menu.CheckHelpToNewbie("0");
 		if(!sceneIsLoad){
 			for (int i = 0; i < 3; i++) {
-				currentScene[i]=(GameObject)Instantiate(scensObject[0]);
+				currentScene[i]=Instantiate(scensObject[0]);
 				currentScene[i].transform.position=new Vector3(0,0,scene_distance*i);
 			}
 
 			sceneIsLoad=true;
 
-			hero=((GameObject)Instantiate(heroObject[GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex])).GetComponent<HeroController>();
+			hero=Instantiate(heroObject[GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex]).GetComponent<HeroController>();
 			lastHero=GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex;
 		}else{
 			if(lastHero==(GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex)){
@@ -218,7 +218,7 @@ public class GameManage : MonoBehaviour {
 			}else{
 				Destroy(hero.gameObject);
 				hero=null;
-				hero=((GameObject)Instantiate(heroObject[GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex])).GetComponent<HeroController>();
+				hero=Instantiate(heroObject[GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex]).GetComponent<HeroController>();
 				lastHero=GlobalVariable.trial.heroTrialIndex>0?GlobalVariable.trial.heroTrialIndex:GlobalVariable.player.playerHeroIndex;
 			}
 		}
@@ -511,7 +511,7 @@ public class GameManage : MonoBehaviour {
 
 	public void Revive(){
 		ItemManage.Instance.ReomveDeadLine();
-		GameObject effect=(GameObject)Instantiate(reviveEffect);
+		GameObject effect=Instantiate(reviveEffect);
 		SoundManage.Instance.SaveMe();
 		Invoke("ReviveEffectCompleted",2f);
 		Destroy(effect,3f);
