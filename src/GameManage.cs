@@ -494,9 +494,9 @@ public class GameManage : MonoBehaviour {
 		}
 
 		if(!GameDataManger.GetFirstDeadStatus()){
-			Dictionary<string,string> dd=new Dictionary<string, string>();
-			dd.Add("DeadMeter",GlobalVariable.player.gameMeter.ToString());
-			NativeInterface.TrackEvent(TrackEventID.First_Dead_Meter,dd);
+			Dictionary<string,string> map=new Dictionary<string, string>();
+			map.Add("DeadMeter",GlobalVariable.player.gameMeter.ToString());
+			NativeInterface.TrackEvent(TrackEventID.First_Dead_Meter,map);
 			GameDataManger.FirstDead();
 		}
 
@@ -631,8 +631,8 @@ public class GameManage : MonoBehaviour {
 	public void ShowGameStatusTips(string tips,Color color){
 		gameStatusTips.text=tips;
 		gameStatusTips.color=color;
-		Sequence s=DOTween.Sequence();
-		s.Append(gameStatusTips.DOFade(1,0.2f))
+		Sequence sequence=DOTween.Sequence();
+		sequence.Append(gameStatusTips.DOFade(1,0.2f))
 			.Append(gameStatusTips.rectTransform.DOScale(1,0.2f).SetEase(Ease.InElastic))
 		    .AppendInterval(2f)
 			.Append(gameStatusTips.DOFade(0,0.5f))
